@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AI_Arrow : MonoBehaviour
+{
+    public static AI_Arrow Inst;
+
+    public GameObject Ram_obj;
+    public Color c1, c2;
+    public GameObject ram_text;
+
+    private void Awake()
+    {
+        Inst = this;
+    }
+
+    void Start()
+    {
+        Ram_obj = GameObject.Find("ram");
+        ram_text = GameObject.Find("Ram_PopUp_Text");
+    }
+
+    IEnumerator OnCollisionEnter2D(Collision2D col)
+    {
+        if (col.gameObject.tag == "Ram")
+        {
+            SoundManager.Inst.PlaySFX(3);
+            iTween.Stop(gameObject);
+            // Scaling to zero hides the arrow without destroying it. The countdown runs on this
+            // object, and destroying it earlier would stop the countdown before the coins are
+            // saved.
+            transform.localScale = Vector3.zero;
+            ram_text.GetComponent<Text>().text = "-25";
+            ram_text.GetComponent<Animation>().Play();
+            Ram_obj.GetComponent<Animation>().Play();
+            yield return StartCoroutine(AI.Inst.Update_Coin(25, "minus"));
+            Destroy(gameObject);
+        }
+    }
+}

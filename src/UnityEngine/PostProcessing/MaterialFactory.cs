@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.PostProcessing
+{
+    /// <summary>
+    /// Caches one material per shader name so repeated requests share a material; Dispose destroys
+    /// them all.
+    /// </summary>
+    public sealed class MaterialFactory : IDisposable
+    {
+        Dictionary<string, Material> m_Materials;
+
+        public MaterialFactory()
+        {
+            m_Materials = new Dictionary<string, Material>();
+        }
+
+        /// <summary>
+        /// Creates on first request and throws ArgumentException if the shader cannot be found.
+        /// "Hidden/Post FX/Bloom" is named "PostFX - Bloom".
+        /// </summary>
+        public Material Get(string shaderName)
+        {
+            Material material;
+
+            if (!m_Materials.TryGetValue(shaderName, out material))
+            {
+                var shader = Shader.Find(shaderName);
+                if (shader == null)
+                    throw new ArgumentException(string.Format("Shader not found ({0})", shaderName));
+
+                material = new Material(shader)
+                {
+                    name = string.Format("PostFX - {0}", shaderName.Substring(shaderName.LastIndexOf("/") + 1)),
+                    hideFlags = HideFlags.DontSave
+                };
+
+                m_Materials.Add(shaderName, material);
+            }
+
+            return material;
+        }
+
+        public void Dispose()
+        {
+            foreach (var material in m_Materials.Values)
+            {
+                GraphicsUtils.Destroy(material);
+            }
+
+            // Emptying the cache makes a later Get build fresh materials.
+            m_Materials.Clear();
+        }
+    }
+}
