@@ -97,6 +97,7 @@ public class Game_UI : MonoBehaviour
                 break;
             case "Resume":
                 Close_Popup(Pause);
+                isShopOpen = false;
                 AI.Inst.ShootArrow();
                 AI.Inst.isPause = false;
                 Resume_Arrows();

@@ -1,0 +1,8 @@
+// Replacement for the post-processing package's GraphicsUtils: Destroy only.
+namespace UnityEngine.PostProcessing
+{
+    public static class GraphicsUtils
+    {
+        public static void Destroy(Object obj) => Object.Destroy(obj);
+    }
+}
