@@ -50,8 +50,10 @@ public class AI : MonoBehaviour
         iTween.MoveTo(Access, iTween.Hash("x", -7.65f, "y", -3.03f, "time", 10f, "easetype", "linear"));
         AI_Arrows.Add(Access);
 
-        // Each shot schedules the next after 3 seconds. The loop ends once isPause is true when
-        // the timer fires, and clearing isPause later does not restart it.
+        // Each shot stops a timer still pending and schedules the next after 3 seconds, so one loop
+        // runs. The loop ends once isPause is true when the timer fires, and clearing isPause later
+        // does not restart it.
+        StopCoroutine("Wait_F");
         StartCoroutine("Wait_F", 3f);
     }
 

@@ -28,14 +28,13 @@ public class AI_Arrow : MonoBehaviour
         {
             SoundManager.Inst.PlaySFX(3);
             iTween.Stop(gameObject);
-            // Scaling to zero hides the arrow without destroying it. The countdown runs on this
-            // object, and destroying it earlier would stop the countdown before the coins are
-            // saved.
+            // Scaling to zero hides the arrow without destroying it. The countdown runs on AI, so
+            // the coins are saved even when the arrow is destroyed before it ends.
             transform.localScale = Vector3.zero;
             ram_text.GetComponent<Text>().text = "-25";
             ram_text.GetComponent<Animation>().Play();
             Ram_obj.GetComponent<Animation>().Play();
-            yield return StartCoroutine(AI.Inst.Update_Coin(25, "minus"));
+            yield return AI.Inst.StartCoroutine(AI.Inst.Update_Coin(25, "minus"));
             Destroy(gameObject);
         }
     }

@@ -196,6 +196,9 @@ public class GameTests
             Assert.NotNull(Find("Player"));
             Find("Player").name = "Fired";
         }
+        var shots = AI.Inst.AI_Arrows.Count;
+        Do("wait 6");
+        Assert.Equal(shots + 2, AI.Inst.AI_Arrows.Count);
         var ui = Game_UI.Inst;
         Do("click Game_UI.On_Clk_Option Reload", "wait 0.1");
         Assert.NotSame(ui, Game_UI.Inst);

@@ -76,7 +76,7 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
             {
                 if (r.owner.destroyed) r.done = true;
-                else if (r.ready()) Advance(r);
+                else if (!r.done && r.ready()) Advance(r);
                 if (r.done) routines.Remove(r);
             }
             Contacts();
@@ -157,6 +157,12 @@ namespace UnityEngine
             Advance(r);
             if (!r.done) routines.Add(r);
             return r;
+        }
+
+        // Coroutines started by that name on that behaviour stop where they wait.
+        internal static void StopRoutines(MonoBehaviour owner, string name)
+        {
+            foreach (var r in routines.Where(r => r.owner == owner && r.name == name)) r.done = true;
         }
 
         static void Advance(Coroutine r)

@@ -90,8 +90,13 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public Coroutine StartCoroutine(string methodName, object value) =>
-            StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var r = StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
+            r.name = methodName;
+            return r;
+        }
+        public void StopCoroutine(string methodName) => Engine.StopRoutines(this, methodName);
     }
 
     public sealed class WaitForSeconds
@@ -104,6 +109,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string name;
         internal Func<bool> ready;
         internal bool done;
     }
