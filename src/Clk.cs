@@ -6,7 +6,7 @@ public class Clk : MonoBehaviour
     public static Clk Inst;
     public GameObject[] Arrow;
     public Transform Start_Position, End_Position;
-    Ray mouseRay1;
+    Ray mouseRay;
     RaycastHit rayHit;
     float posX, posY;
     public GameObject Power_;
@@ -84,20 +84,20 @@ public class Clk : MonoBehaviour
 
     public void prepareArrow()
     {
-        mouseRay1 = Camera.main.ScreenPointToRay(Input.mousePosition);
+        mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
         // This is a 3D raycast, so aiming needs a 3D collider under the pointer.
-        if (Physics.Raycast(mouseRay1, out rayHit, 1000f))
+        if (Physics.Raycast(mouseRay, out rayHit, 1000f))
         {
             posX = rayHit.point.x;
             posY = rayHit.point.y;
             var dir = new Vector2(transform.position.x - posX, transform.position.y - posY);
-            // 57.29578 converts radians to degrees. Angles outside (-1.5, 14] after the +150
-            // offset are ignored, which keeps the last valid aim.
-            float angle = Mathf.Atan2(dir.y, dir.x) * 57.29578F;
+            // Angles outside (-1.5, 14] after the +150 offset are ignored, which keeps the last
+            // valid aim.
+            float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
             angle = angle + 150f;
             if (angle <= 14 && angle > -1.5f)
             {
-                transform.eulerAngles = new Vector3(0, 0, (angle));
+                transform.eulerAngles = new Vector3(0, 0, angle);
             }
         }
     }

@@ -36,6 +36,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     }
 
