@@ -45,10 +45,9 @@ public class AI : MonoBehaviour
     {
         // The upper bound is exclusive, giving 0..8, so Head_List needs at least nine entries.
         int Pos = Random.Range(0, 9);
-        Vector3 a = Head_List[Pos];
-        GameObject Access = Instantiate(Arrow, a, Quaternion.Euler(0, 0, 210));
-        iTween.MoveTo(Access, iTween.Hash("x", -7.65f, "y", -3.03f, "time", 10f, "easetype", "linear"));
-        AI_Arrows.Add(Access);
+        GameObject arrow = Instantiate(Arrow, Head_List[Pos], Quaternion.Euler(0, 0, 210));
+        iTween.MoveTo(arrow, iTween.Hash("x", -7.65f, "y", -3.03f, "time", 10f, "easetype", "linear"));
+        AI_Arrows.Add(arrow);
 
         // Each shot stops a timer still pending and schedules the next after 3 seconds, so one loop
         // runs. The loop ends once isPause is true when the timer fires, and clearing isPause later
@@ -68,10 +67,9 @@ public class AI : MonoBehaviour
 
     internal void Generate_Flame(int n)
     {
-        Vector3 Rot = new Vector3(40, -90, 0);
         // n indexes POs_Aag. The flame removes itself after one second.
-        GameObject is_Add = Instantiate(Flame_, POs_Aag[n], Quaternion.Euler(Rot));
-        Destroy(is_Add, 1f);
+        GameObject flame = Instantiate(Flame_, POs_Aag[n], Quaternion.Euler(40, -90, 0));
+        Destroy(flame, 1f);
     }
 
     /// <summary>

@@ -53,13 +53,13 @@ public class Clk : MonoBehaviour
     internal void ShootArrow(int arr_Pos, float rot)
     {
         SoundManager.Inst.PlaySFX(0);
-        GameObject Access = Instantiate(Arrow[arr_Pos], Start_Position.position, Start_Position.rotation);
+        GameObject arrow = Instantiate(Arrow[arr_Pos], Start_Position.position, Start_Position.rotation);
         // The given angle replaces the spawn rotation.
-        Access.transform.rotation = Quaternion.Euler(new Vector3(0, 0, rot));
-        Access.transform.SetParent(transform);
-        Access.name = "Player";
-        PLayer_Arrows.Add(Access);
-        iTween.MoveTo(Access, iTween.Hash("position", End_Position.position, "time", 10f, "easetype", "linear"));
+        arrow.transform.rotation = Quaternion.Euler(0, 0, rot);
+        arrow.transform.SetParent(transform);
+        arrow.name = "Player";
+        PLayer_Arrows.Add(arrow);
+        iTween.MoveTo(arrow, iTween.Hash("position", End_Position.position, "time", 10f, "easetype", "linear"));
     }
 
     public void For_Power(int arr_Pos, float rot)
@@ -67,7 +67,7 @@ public class Clk : MonoBehaviour
         // Power arrows get no tween here. They move only when GO_ is called on release.
         Power_ = Instantiate(Arrow[arr_Pos], Start_Position.position, Start_Position.rotation);
         PLayer_Arrows.Add(Power_);
-        Power_.transform.rotation = Quaternion.Euler(new Vector3(0, 0, rot));
+        Power_.transform.rotation = Quaternion.Euler(0, 0, rot);
         Power_.transform.SetParent(transform);
         Power_.name = "Player_Power";
     }
@@ -76,7 +76,7 @@ public class Clk : MonoBehaviour
     {
         Power_ = Instantiate(Arrow[arr_Pos], Start_Position.position, Start_Position.rotation);
         PLayer_Arrows.Add(Power_);
-        Power_.transform.rotation = Quaternion.Euler(new Vector3(0, 0, rot));
+        Power_.transform.rotation = Quaternion.Euler(0, 0, rot);
         Power_.transform.SetParent(transform);
         Power_.name = "Player_Power_Main";
     }
