@@ -83,37 +83,37 @@ public class AI : MonoBehaviour
         {
             case "minus":
 
-                int C_Minus = PlayerPrefs.GetInt("Coin");
+                int coin_Minus = PlayerPrefs.GetInt("Coin");
                 for (int i = 0; i < n / 5; i++)
                 {
-                    C_Minus -= 5;
-                    Game_UI.Inst.Coin.text = "" + C_Minus;
+                    coin_Minus -= 5;
+                    Game_UI.Inst.Coin.text = "" + coin_Minus;
                     // The near-zero wait makes each step last about one frame.
                     yield return new WaitForSeconds(0.000001f);
                 }
-                PlayerPrefs.SetInt("Coin", C_Minus);
+                PlayerPrefs.SetInt("Coin", coin_Minus);
                 break;
             case "plus":
 
-                int C = PlayerPrefs.GetInt("Coin");
+                int coin_Plus = PlayerPrefs.GetInt("Coin");
                 for (int i = 0; i < n / 50; i++)
                 {
-                    C += 50;
-                    Game_UI.Inst.Coin.text = "" + C;
+                    coin_Plus += 50;
+                    Game_UI.Inst.Coin.text = "" + coin_Plus;
                     yield return new WaitForSeconds(0.000001f);
                 }
-                PlayerPrefs.SetInt("Coin", C);
+                PlayerPrefs.SetInt("Coin", coin_Plus);
                 break;
             case "plus_25":
 
-                int C_2 = PlayerPrefs.GetInt("Coin");
+                int coin_Plus_25 = PlayerPrefs.GetInt("Coin");
                 for (int i = 0; i < n / 5; i++)
                 {
-                    C_2 += 5;
-                    Game_UI.Inst.Coin.text = "" + C_2;
+                    coin_Plus_25 += 5;
+                    Game_UI.Inst.Coin.text = "" + coin_Plus_25;
                     yield return new WaitForSeconds(0.000001f);
                 }
-                PlayerPrefs.SetInt("Coin", C_2);
+                PlayerPrefs.SetInt("Coin", coin_Plus_25);
                 break;
         }
     }
