@@ -127,7 +127,7 @@ public class Game_UI : MonoBehaviour
                 else {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
             case 2:
@@ -143,7 +143,7 @@ public class Game_UI : MonoBehaviour
                 else {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
             case 3:
@@ -159,7 +159,7 @@ public class Game_UI : MonoBehaviour
                 else {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
 
@@ -176,7 +176,7 @@ public class Game_UI : MonoBehaviour
                 else {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
 
@@ -193,7 +193,7 @@ public class Game_UI : MonoBehaviour
                 else {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
             case 6:
@@ -209,7 +209,7 @@ public class Game_UI : MonoBehaviour
                 else {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
             case 7:
@@ -225,7 +225,7 @@ public class Game_UI : MonoBehaviour
                 else {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
             case 8:
@@ -242,7 +242,7 @@ public class Game_UI : MonoBehaviour
                 {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
             case 9:
@@ -259,7 +259,7 @@ public class Game_UI : MonoBehaviour
                 {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
             case 10:
@@ -276,7 +276,7 @@ public class Game_UI : MonoBehaviour
                 {
                     Not_Enough.transform.localPosition = Not_Enough_Pos[powerNumber - 1];
                     Not_Enough.SetActive(true);
-                    StartCoroutine(Avdsv());
+                    StartCoroutine(Hide_Not_Enough());
                 }
                 break;
         }
@@ -350,7 +350,7 @@ public class Game_UI : MonoBehaviour
         AdmobController.instance.ShowRewardBasedVideo();
     }
 
-    IEnumerator Avdsv()
+    IEnumerator Hide_Not_Enough()
     {
         yield return new WaitForSeconds(0.5f);
         Not_Enough.SetActive(false);
